@@ -1,0 +1,618 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIKnob:MonoBehaviour
+{
+	public Transform foreground;
+	[Range(0f,1f)]
+	public float default_value;
+	private Vector3 pos;
+	private float _angle;
+	public float min_angle = -135f;
+	public float max_angle = 135f;
+	public float drag_amount = 0.005f;
+	[Range(0f,1f)]
+	public float collider_scale = 1f;
+	public List<EventDelegate> OnValueChange = new List<EventDelegate>();
+	private void Start()
+	{
+		var _BoxCollider = this.gameObject.GetComponent<SphereCollider> ();
+		if (_BoxCollider == null) {
+			_BoxCollider = this.gameObject.AddComponent<SphereCollider>();
+		}
+		// The collider radius is half the foreground sprite width, scaled. The foreground must
+		// carry a UISprite.
+		_BoxCollider.radius = foreground.GetComponent<UISprite>().width/2f * collider_scale;	
+		value = default_value;
+	}
+	public float value
+	{
+		get
+		{
+			// Maps the angle back to 0..1: with min -135 and max 135, an angle of 0 gives 135 /
+			// 270 = 0.5. The range must not be zero-width, or this divides by zero.
+			return (_angle - min_angle)/(max_angle - min_angle);
+		}
+		set
+		{
+			float float_value;
+			if (value < 0) float_value = 0;
+			else if (value > 1) float_value = 1;
+			else float_value = value;
+			// Inputs are clamped to 0..1 first, so a value of 0.25 gives -135 + 270 * 0.25 = -67.5
+			// degrees.
+			angle = min_angle + (max_angle - min_angle) * float_value;
+			// Listeners fire on every assignment, even when clamping leaves the value unchanged,
+			// and also once from Start.
+			Notify ();
+		}
+	}
+	private float angle
+	{
+		get 
+		{
+			return _angle;
+		}
+		set
+		{
+			// Rotates by the difference between the old and new angle, so the transform only stays
+			// in step while every change goes through this setter. Going from -135 to 0 turns the
+			// foreground by -135 degrees about Z.
+			foreground.RotateAround(foreground.position, new Vector3(0, 0, 1), (_angle - value));
+			_angle = value;
+		}
+	}
+	void OnDrag(Vector2 delta)
+	{
+		// Only vertical drag counts. A 100-pixel upward drag times 0.005 adds 0.5 to the value.
+		float drag_delta = (delta.y) * drag_amount;
+		value += drag_delta;
+	}
+	void OnDoubleClick()
+	{
+		value = default_value;
+	}
+	void Notify()
+	{
+		if (EventDelegate.IsValid (OnValueChange)) {
+			EventDelegate.Execute (OnValueChange);
+		}
+	}
+}
+public class UserInterfaceTemplate:MonoBehaviour
+{
+	public UIAtlas _Atlas;
+	public Font _Font;
+	//UI Widgets
+	public void AddButton(GameObject _Obj)
+	{
+		// Adds a collider only when none exists, so a collider placed by hand keeps its size.
+		if (_Obj.GetComponent<BoxCollider> () == null) 
+		{
+			AddBoxCollider(_Obj);
+		}
+		// The callback looks up the UIButton each time it fires. The object must have a UIWidget
+		// for the collider to be sized.
+		EventDelegate.Add(_Obj.AddComponent<UIButton>().onClick, new EventDelegate.Callback(delegate{Tools.ResetColorParametrs(_Obj.GetComponent<UIButton>());Tools.AMAnaliticsListenOnClickEvent(_Obj.GetComponent<UIButton>(),_Obj.name);Debug.Log(_Obj.name+" pressed");}));
+	}
+	public GameObject CreateLabel(GameObject parent, string name, string text)
+	{
+		GameObject Go = NGUITools.AddChild(parent);
+		Go.name = name;
+		UILabel _Lb = Go.AddComponent<UILabel>();		
+		_Lb.trueTypeFont = _Font;
+		_Lb.text = text;
+		// Depth one above the parent draws the label on top of it. The parent must have a
+		// UIWidget.
+		_Lb.depth = parent.GetComponent<UIWidget>().depth + 1;
+		_Lb.SetAnchor(parent,0,0,0,0);
+		_Lb.overflowMethod = UILabel.Overflow.ShrinkContent;
+		_Lb.fontSize = 100;
+		return Go;
+	}
+	public void AddLabel(GameObject widget, string text)
+	{
+		UILabel _Lb = widget.AddComponent<UILabel>();		
+		_Lb.trueTypeFont = _Font;
+		_Lb.text = text;
+		_Lb.SetAnchor(widget,0,0,0,0);
+		_Lb.overflowMethod = UILabel.Overflow.ShrinkContent;
+		_Lb.fontSize = 100;
+		// The label is drawn one depth above the widget's depth as it stands when this runs.
+		_Lb.depth = widget.GetComponent<UIWidget>().depth + 1;
+	}
+	public GameObject CreateWidget(GameObject parent, string name)
+	{
+		GameObject Go = NGUITools.AddChild(parent);
+		Go.name = name;
+		UIWidget _Wg = Go.AddComponent<UIWidget>();
+		
+		// Copies the parent's size and depth, so the parent must have a UIWidget.
+		_Wg.width = parent.GetComponent<UIWidget>().width;
+		_Wg.height = parent.GetComponent<UIWidget>().height;
+		_Wg.depth = parent.GetComponent<UIWidget>().depth;
+		UIAnchor _An = Go.AddComponent<UIAnchor>();
+		_An.runOnlyOnce = false;
+		_An.container = parent;
+		return Go;
+	}
+	public GameObject CreateWidget(GameObject parent, string name, int width, int height)
+	{
+		GameObject Go = NGUITools.AddChild(parent);
+		Go.name = name;
+		UIWidget _Wg = Go.AddComponent<UIWidget>();
+		_Wg.width = width;
+		_Wg.height = height;
+		_Wg.depth = parent.GetComponent<UIWidget>().depth;
+		UIAnchor _An = Go.AddComponent<UIAnchor>();
+		_An.runOnlyOnce = false;
+		_An.container = parent;
+		return Go;
+	}
+	public void AddBoxCollider(GameObject _Obj)
+	{
+		_Obj.AddComponent<BoxCollider>();
+		// With auto-resize on, the collider follows later widget size changes. Z depth is zero.
+		_Obj.GetComponent<UIWidget>().autoResizeBoxCollider = true;
+		_Obj.GetComponent<BoxCollider>().size = new Vector3(_Obj.GetComponent<UIWidget>().width,_Obj.GetComponent<UIWidget>().height,0);
+	}
+	public GameObject CreateSprite(GameObject parent, string name, string sprite)
+	{
+		GameObject Go = NGUITools.AddChild(parent);
+		Go.name = name;
+		UISprite _Sp = Go.AddComponent<UISprite>();
+		_Sp.atlas = _Atlas;
+		// When the sprite is missing, only a warning is logged and the sprite stays unnamed at its
+		// default size.
+		if(_Atlas.GetSprite(sprite)!= null)
+		{
+			_Sp.spriteName = sprite;
+			_Sp.width = Go.GetComponent<UISprite>().GetAtlasSprite().width;
+			_Sp.height = Go.GetComponent<UISprite>().GetAtlasSprite().height;
+		}
+		else
+		{
+			Debug.LogWarning("MAD UI WARNING: Sprite with name " + name + " isn't found");
+		}	
+		_Sp.depth = parent.GetComponent<UIWidget>().depth + 1;
+		UIAnchor _An = Go.AddComponent<UIAnchor>();
+		_An.runOnlyOnce = false;
+		_An.container = parent;
+		return Go;
+	}
+	public GameObject CreateSprite(GameObject parent, string name, string sprite, int width, int height)
+	{
+		GameObject Go = NGUITools.AddChild(parent);
+		Go.name = name;
+		UISprite _Sp = Go.AddComponent<UISprite>();
+		_Sp.atlas = _Atlas;
+		if(_Atlas.GetSprite(sprite)!= null)
+		{
+			_Sp.spriteName = sprite;
+			_Sp.width = width;
+			_Sp.height = height;
+		}
+		else
+		{
+			Debug.LogWarning("MAD UI WARNING: Sprite with name " + name + " isn't found");
+		}	
+		_Sp.depth = parent.GetComponent<UIWidget>().depth + 1;
+		UIAnchor _An = Go.AddComponent<UIAnchor>();
+		_An.runOnlyOnce = false;
+		_An.container = parent;
+		
+		return Go;
+	}
+	public GameObject CreateSprite(GameObject parent, string name, string sprite, bool isBasedOnWidth, bool isBasedOnHeight, int size)
+	{
+		GameObject Go = NGUITools.AddChild(parent);
+		Go.name = name;
+		UISprite _Sp = Go.AddComponent<UISprite>();
+		_Sp.atlas = _Atlas;
+		if(_Atlas.GetSprite(sprite)!= null)
+		{
+			_Sp.spriteName = sprite;
+			_Sp.width = Go.GetComponent<UISprite>().GetAtlasSprite().width;
+			_Sp.height = Go.GetComponent<UISprite>().GetAtlasSprite().height;
+		}
+		else
+		{
+			Debug.LogWarning("MAD UI WARNING: Sprite with name " + name + " isn't found");
+		}	
+		_Sp.depth = parent.GetComponent<UIWidget>().depth + 1;
+		// With both or neither flag set, only a warning is logged. With both set, the height
+		// branch runs last and wins.
+		if ((isBasedOnHeight && isBasedOnWidth)||(!isBasedOnHeight && !isBasedOnWidth))
+		{
+			Debug.LogWarning("MAD UI WARNING: Check creation params of " + name);
+		}
+		if (isBasedOnWidth)
+		{
+			_Sp.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnWidth;
+			_Sp.width = size;
+		}
+		if (isBasedOnHeight)
+		{
+			_Sp.keepAspectRatio = UIWidget.AspectRatioSource.BasedOnHeight;
+			_Sp.height = size;
+		}
+		UIAnchor _An = Go.AddComponent<UIAnchor>();
+		_An.runOnlyOnce = false;
+		_An.container = parent;
+		return Go;
+	}
+	public GameObject CreateSlider(GameObject parent, string name, string backSprite, string thumbSprite, string foregroundSprite, bool isBasedOnWidth, bool isBasedOnHeight, int size, UIProgressBar.FillDirection direction, float startingValue)
+	{
+		GameObject Go = CreateSprite(parent, name, backSprite, isBasedOnWidth, isBasedOnHeight, size);
+		
+		// The thumb is sized from the background height, keeping its own aspect ratio.
+		GameObject Thumb = CreateSprite(Go, "Thumb", thumbSprite, false, true, Go.GetComponent<UISprite>().height);
+		GameObject Foreground;
+		// An empty name gives a plain widget as the fill region instead of a sprite.
+		if(foregroundSprite != string.Empty)
+		{
+			Foreground = CreateSprite(Go, "Foreground", foregroundSprite, Go.GetComponent<UISprite>().width, Go.GetComponent<UISprite>().height);
+		}
+		else
+		{
+			Foreground = CreateWidget(Go, "Foreground", Go.GetComponent<UISprite>().width, Go.GetComponent<UISprite>().height);
+		}
+		UISlider _Slider = Go.AddComponent<UISlider>();
+		// Disabling the thumb's anchor leaves its position free for the slider to drive.
+		Thumb.GetComponent<UIAnchor>().enabled = false;
+		_Slider.foregroundWidget = Foreground.GetComponent<UIWidget>();
+		_Slider.thumb = Thumb.transform;
+		_Slider.fillDirection = direction;
+		// Setting the value before adding the logging callback means this first assignment is not
+		// logged.
+		_Slider.value = startingValue;
+		EventDelegate.Add (_Slider.onChange, new EventDelegate.Callback (delegate {
+			Debug.Log(name + "'s value was changed to " + _Slider.value);
+		}));
+		AddBoxCollider(Thumb);
+		return Go;
+	}
+	public void AddPopupList(GameObject _Obj, string[] Options)
+	{
+		UIPopupList PopUp = _Obj.AddComponent<UIPopupList>();
+		PopUp.atlas = _Atlas;
+		PopUp.trueTypeFont = _Font;
+		for (int i = 0; i < Options.Length; i++) 
+		{
+			// Appends to any items already on the list.
+			PopUp.items.Add(Options[i]);
+		}
+	}
+	public void SetAnchors(GameObject _Obj, float pixelX, float pixelY, float relativeX, float relativeY)
+	{
+		// The object must already have a UIAnchor, such as the ones the Create methods add.
+		UIAnchor _An = _Obj.GetComponent<UIAnchor>();
+		_An.pixelOffset.x = pixelX;
+		_An.pixelOffset.y = pixelY;
+		_An.relativeOffset.x = relativeX;
+		_An.relativeOffset.y = relativeY;
+	}
+
+}
+public class TimeForShowAlert : MonoBehaviour {
+	
+	
+	public static Action EventCallAlert;
+	bool StateClick = false;
+	float time;
+
+	UITexture AnimationIcon;
+	[Header("Picture for icon")]
+	public Texture PictureForIcon;
+	int num = 0;
+
+	[Header("Link of the paid version")]
+	public string LinkPaidVersion;
+	UIPanel PanelAlert;
+	UILabel Description;
+	[Header("GameObject to store script")]
+	public GameObject PanelShop;
+	[Header("GameObject to loading buy")]
+	public GameObject FadeIsLoading;
+	
+	UIButton Buy;
+	UIButton GetPro;
+	UIButton BackgroudForExit;
+	UIButton CrossExit;
+	[Header("Use show Ads in focus")]
+	public bool UseFocus = true;
+	[Header("Use animation print")]
+	public bool UseAnimationPrint = true;
+	[Header("Use animation icon")]
+	public bool UseAnimationIcon = true;
+	[Header("Time delay for switch pictures")]
+	public float TimeDelay = 0.1f;
+	[Header("Step for a smooth transition")]
+	public float SpeedForAlpha = 0.01f;
+
+	readonly string[] inputString = {
+		"Would you like to remove unwanted ads?",
+		"Stop pop-up ads right now!",
+		"Disable ads to enjoy the app without any nuisances!",
+		"It is so simple to remove ads! Do you want to do it right now?",
+		"Tired of annoying ads? Remove it in one click!"
+	};
+	[Header("Phrases array")]
+	public List<string> ArrayDescription = new List<string>();
+	List<Texture> ArrayTexture = new List<Texture>();
+
+	[Range(1,180)]
+	[Header("Max time for show alert (seconds)")]
+	public float DeltaTime = 60;
+
+
+	/// <summary>
+	/// Stays true until ADS_Show runs once.
+	/// </summary>
+	public static bool StartAdsDontAlert = true;
+	public static void ADS_Show()
+	{
+		// The interstitial is skipped while either record state is on, but the flag below is
+		// cleared either way.
+		if (LAFM_ButtonSample.stateRec == false && RecordButton.stateRec == false) {
+			
+			AMEvents.Ad.Interstitial.ShowInterstitial ();
+		}
+		
+		StartAdsDontAlert = false;
+		Debug.Log ("ADS");
+	}
+	public void ShowAlert()
+	{
+		if (!StateClick) {
+			// The first request after launch shows an ad with no prompt. After ADS_Show clears
+			// StartAdsDontAlert, the prompt appears at most once per DeltaTime.
+			if (ControllAlert && !StartAdsDontAlert && !AMEvents.Ad.Banner.IsAdDisabled()) {
+				StartCoroutine (AnimShowAlert (true));
+				Debug.Log ("SHOW_Alert");
+			} else if (StartAdsDontAlert && !AMEvents.Ad.Banner.IsAdDisabled()) {
+				ADS_Show ();
+				Debug.Log ("FirstShowAds");
+			}
+		} else {
+			Close ();
+			Debug.Log("ShowAds");
+		}
+	}
+	IEnumerator AnimShowAlert(bool state)
+	{
+		if (state) {
+			// Fades by SpeedForAlpha per frame, so 0.01 takes about 100 frames. A step of zero or
+			// less would never leave the loop.
+			while (PanelAlert.alpha < 1f) {
+				PanelAlert.alpha += SpeedForAlpha;
+				yield return null;
+			}
+			while (PanelAlert.transform.GetChild (0).GetComponent<UITexture> ().alpha < 1f) {
+				PanelAlert.transform.GetChild (0).GetComponent<UITexture> ().alpha += SpeedForAlpha;
+				yield return null;
+			}
+			// The buttons become clickable only after both fades finish.
+			DisableCollider (true);
+			StateClick = true;
+			if (UseAnimationIcon) 
+				StartCoroutine (AnimationSwitchPicture ());
+			string s = string.Empty;
+			// The int overload of Range excludes the upper bound. Awake adds the built-in phrases,
+			// so the list is never empty here.
+			string descr = ArrayDescription[UnityEngine.Random.Range (0, ArrayDescription.Count)];
+			if (UseAnimationPrint) {
+				for (int i = 0; i < descr.Length; i++) {
+					s += descr [i];
+					Description.text = s;
+
+					// Types one character every 0.05 s, so a 40-character phrase takes 2 s.
+					yield return new WaitForSeconds (0.05f);
+				}
+			} else {
+				Description.text = descr;
+
+			}
+		} else {
+			while (PanelAlert.alpha > 0f) {
+				PanelAlert.alpha -= SpeedForAlpha;
+				yield return null;
+			}
+			while (PanelAlert.transform.GetChild (0).GetComponent<UITexture> ().alpha > 0f) {
+				PanelAlert.transform.GetChild (0).GetComponent<UITexture> ().alpha -= SpeedForAlpha;
+				yield return null;
+			}
+			DisableCollider (false);
+			Description.text = string.Empty;
+			// Passing a new iterator does not stop the one started earlier, so the icon animation
+			// keeps running.
+			StopCoroutine (AnimationSwitchPicture ());
+		}
+	}
+	public void BuyInApp()
+	{
+		Debug.Log ("BuyNoAds");
+		StartCoroutine (AnimShowAlert (false));
+		PanelShop.GetComponent<Shop> ().BuyNoAds ();
+		FadeIsLoading.SetActive (true);
+		Reset ();
+	}
+	public void Close()
+	{
+		StateClick = false;
+		StartCoroutine (AnimShowAlert (false));
+		ADS_Show ();
+		Reset ();
+		Debug.Log ("Show_ADS_CloseAlert");
+	}
+	public void GetPro_Url()
+	{
+		StartCoroutine (AnimShowAlert (false));
+		Application.OpenURL (LinkPaidVersion);
+		Debug.Log ("GetPro");
+	}
+	public bool ControllAlert
+	{
+		get 
+		{
+			// Reading this has a side effect: a true result restarts the interval. ShowAlert tests
+			// it first, so the timer restarts even when the later ad checks fail.
+			if (Time.time - time >= DeltaTime) {
+				time = Time.time;
+				return true;
+			}
+			else
+				return false;
+		}
+	}
+	/// <summary>
+	/// Restarts the interval after a purchase, after the prompt closes, and after an interstitial
+	/// finishes.
+	/// </summary>
+	void Reset()
+	{
+		time = Time.time;
+	}
+	void DisableCollider(bool On)
+	{
+		GetPro.GetComponent<BoxCollider> ().enabled = On;
+		Buy.GetComponent<BoxCollider> ().enabled = On;
+		BackgroudForExit.GetComponent<BoxCollider> ().enabled =On;
+		CrossExit.GetComponent<BoxCollider> ().enabled = On;
+
+	}
+	IEnumerator AnimationSwitchPicture()
+	{
+		// Calls itself after each delay, cycling through the loaded textures without end.
+		AnimationIcon.mainTexture = ArrayTexture [num];
+		yield return new WaitForSeconds(TimeDelay);
+		// Wraps to the first texture after the last one.
+		if (num < ArrayTexture.Count - 1) {
+			num++;
+		} else num = 0;
+		yield return	StartCoroutine (AnimationSwitchPicture ());
+	}
+	void LoadInArrayTexture()
+	{
+		if (UseAnimationIcon) {
+			// Needs at least one texture under Resources/Animation, or indexing element 0 throws.
+			Texture[] T = Resources.LoadAll<Texture> ("Animation/");
+			foreach (Texture tex in T) {
+				ArrayTexture.Add (tex);
+			}
+			AnimationIcon.mainTexture = ArrayTexture [0];
+		}
+		else
+		{
+			AnimationIcon.mainTexture = PictureForIcon;
+		}
+	}
+	void Awake()
+	{
+		PanelAlert = GetComponent<UIPanel> ();
+		// These lookups depend on fixed child indices in the prompt's hierarchy. Reordering
+		// children breaks them.
+		Buy = PanelAlert.transform.GetChild (0).GetChild (3).GetChild (1).GetComponent<UIButton> ();
+		GetPro = PanelAlert.transform.GetChild (0).GetChild (3).GetChild (0).GetComponent<UIButton> ();
+		BackgroudForExit = PanelAlert.transform.GetChild (1).GetComponent<UIButton> ();
+		CrossExit = PanelAlert.transform.GetChild (0).GetChild (0).GetComponent<UIButton> ();
+		Description = transform.GetChild (0).GetChild (2).GetComponent<UILabel> ();
+		AnimationIcon = transform.GetChild (0).GetChild (1).GetChild (0).GetComponent<UITexture> ();
+		Reset ();
+		DisableCollider (false);
+		FadeIsLoading.SetActive (false);
+		// The prompt starts fully transparent with its colliders off, so it cannot be clicked
+		// until it fades in.
+		PanelAlert.alpha = 0f;
+		PanelAlert.transform.GetChild (0).GetComponent<UITexture> ().alpha = 0;
+		ArrayDescription.AddRange (inputString);
+		EventDelegate.Add(CrossExit.onClick, new EventDelegate.Callback(Close));
+		EventDelegate.Add(Buy.onClick, new EventDelegate.Callback(BuyInApp));
+		EventDelegate.Add(GetPro.onClick, new EventDelegate.Callback(GetPro_Url));
+		// Removing before adding keeps one subscription per handler even if Awake runs again.
+		AMEvents.Ad.Interstitial.Finished -= Reset;
+		AMEvents.Ad.Interstitial.VideoFinished -= Reset;
+		AMEvents.Ad.Interstitial.Finished += Reset;
+		AMEvents.Ad.Interstitial.VideoFinished += Reset;
+		LoadInArrayTexture ();
+		// EventCallAlert is static, so every instance's ShowAlert runs when it is raised.
+		EventCallAlert -= ShowAlert;
+		EventCallAlert += ShowAlert;
+	}
+	void OnApplicationFocus(bool isFocus){
+		if (isFocus && UseFocus) {
+			// There is no null check. This relies on some instance's Awake having subscribed
+			// ShowAlert.
+			EventCallAlert ();
+			Debug.Log ("Focus_AdsShow");
+		}
+	}
+}
+/// <summary>
+/// Shows a tutorial overlay until it is dismissed. Its progress is stored under "Tutor" plus num.
+/// </summary>
+public class tutor:MonoBehaviour
+{
+	UISprite ShadowTutor;
+	public int num;
+
+	void Start()
+	{
+		ShadowTutor = GetComponent<UISprite> ();
+		// GetInt returns 0 for a missing key, so a tutorial shows until it is dismissed.
+		if (PlayerPrefs.GetInt ("Tutor" + num) == 0) {
+			ShadowTutor.alpha = 1;
+		} else {
+			ShadowTutor.alpha = 0;
+		}
+	}
+	public void ClickExitTutor()
+	{
+		ShadowTutor.alpha = 0;
+		PlayerPrefs.SetInt ("Tutor" + num, 1);
+	}
+	void OnApplicationQuit()
+	{
+		// Resets these keys on quit, so tutorials 1 and 2 show again on the next launch.
+		PlayerPrefs.SetInt ("Tutor1", 0);
+		PlayerPrefs.SetInt ("Tutor2", 0);
+		PlayerPrefs.SetInt ("StartEvent", 0);
+	}
+}
+namespace FenriVo
+{
+	public delegate void EmptyEventHandler();
+}
+    public static class MProjectInfo
+    //static class for Project constants
+    {
+        public struct banPos
+        {
+            public string x;
+            public string y;
+        }
+        public static string[] availableLanguages = {
+            "Default"
+        };
+        public static string[] resolutions = {
+            "960 x 540",
+            "1280 x 720",
+            "1920 x 1080",
+            "2047 x 1536",
+            "2048 x 1080",
+            "2048 x 1440"
+        };
+        public static string bannerMethod = "customInterface";
+        public static banPos bannerPosition;
+        public static string orientation = "Portrait";
+        public static bool _loaded = false;
+    }
+public enum E_lafm_side
+{
+    Left_right = 0,
+    Right_left = 1,
+    Down_up = 2,
+    Up_down = 3
+}
