@@ -30,7 +30,8 @@ public class AudioListenerRecorder : MonoBehaviour {
 		if(recOutput) {
 			recOutput = false;
 			int count = buffer.Count;
-			AudioClip audioClip = AudioClip.Create("recorded", count, 2, outputRate, false, false);
+			// The buffer holds two samples a frame, so the clip is half as many frames long.
+			AudioClip audioClip = AudioClip.Create("recorded", count / 2, 2, outputRate, false, false);
 
 			float[] clipData = new float[buffer.Count];
 			for(int i = 0; i < buffer.Count; i ++) {

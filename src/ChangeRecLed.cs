@@ -18,7 +18,8 @@ public class ChangeRecLed : MonoBehaviour {
 
 	void OnPress(bool pressed) {
 		if (pressed) {
-
+			BlockArrows = !BlockArrows;
+			Led.GetComponent<UISprite>().spriteName = BlockArrows ? LedOn.name : LedOff.name;
 		}
 	}
 }
