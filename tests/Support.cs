@@ -14,6 +14,10 @@ public abstract class SceneTest : IDisposable
     protected readonly StringWriter log = new StringWriter();
     readonly TextWriter console = Console.Out;
     GameObject prefabs;
+    static readonly (FieldInfo, object)[] launchStatics = typeof(StartScreen).Assembly.GetTypes()
+        .Where(t => !t.Name.StartsWith("<") && !t.IsGenericTypeDefinition)
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToArray();
 
     protected SceneTest()
     {
@@ -21,13 +25,8 @@ public abstract class SceneTest : IDisposable
         Environment.SetEnvironmentVariable("MICROPHONE_WAV", null);
         Engine.Reset();
         PlayerPrefs.DeleteAll();
-        // The app's statics as at launch: cleared, then set again by their initializers.
-        foreach (var type in typeof(StartScreen).Assembly.GetTypes().Where(t => !t.Name.StartsWith("<") && !t.IsGenericTypeDefinition))
-        {
-            foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
-                field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-            type.TypeInitializer?.Invoke(null, null);
-        }
+        // The app's statics as at launch.
+        foreach (var (field, value) in launchStatics) field.SetValue(null, value);
         Console.SetOut(log);
     }
 
@@ -55,6 +54,11 @@ public abstract class SceneTest : IDisposable
     {
         go.SendMessage("OnPress", true);
         go.SendMessage("OnPress", false);
+    }
+
+    protected static string[] ChildNames(GameObject go)
+    {
+        return Enumerable.Range(0, go.transform.childCount).Select(i => go.transform.GetChild(i).name).ToArray();
     }
 
     protected static Sprite Sprite(string name) { return new Sprite { name = name }; }
