@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -54,6 +55,38 @@ public abstract class SceneTest : IDisposable
     {
         go.SendMessage("OnPress", true);
         go.SendMessage("OnPress", false);
+    }
+
+    /// <summary>Frames in real time until the condition holds, for what the network answers.</summary>
+    protected static void RunUntil(Func<bool> condition, float seconds = 15)
+    {
+        for (var clock = System.Diagnostics.Stopwatch.StartNew(); !condition() && clock.Elapsed.TotalSeconds < seconds; Thread.Sleep(10)) Engine.Step();
+    }
+
+    /// <summary>"UI Root" with a shop of three packages, set up before it wakes, as a scene loads it.</summary>
+    protected static Shop BuildShop()
+    {
+        var root = Make("UI Root");
+        root.SetActive(false);
+        var shop = root.AddComponent<Shop>();
+        shop.inapp = new InApp[3];
+        shop.lockedItem = new GameObject[3];
+        for (int i = 0; i < 3; i++)
+        {
+            var item = Make("Item" + i, root);
+            var buy = Make("Buy" + i, item);
+            buy.AddComponent<UIButton>();
+            Make("Price", buy).AddComponent<UILabel>();
+            Make("Icon", item);
+            Make("Title", item);
+            Make("Bought", item).SetActive(false);
+            shop.inapp[i] = new InApp { but = buy, id = "com.example.package" + i, discription = "package" + i };
+            shop.lockedItem[i] = Make("Locked" + i, root);
+        }
+        (shop.shopPanel = Make("ShopPanel", root)).AddComponent<UIPanel>().alpha = 0;
+        (shop.noInternetPanel = Make("NoInternet", root)).SetActive(false);
+        root.SetActive(true);
+        return shop;
     }
 
     protected static string[] ChildNames(GameObject go)
