@@ -64,27 +64,28 @@ public abstract class SceneTest : IDisposable
     }
 
     /// <summary>"UI Root" with a shop of three packages, set up before it wakes, as a scene loads it.</summary>
-    protected static Shop BuildShop()
+    protected static Shop BuildShop(int packages = 3, Action<Shop> setup = null)
     {
         var root = Make("UI Root");
         root.SetActive(false);
         var shop = root.AddComponent<Shop>();
-        shop.inapp = new InApp[3];
+        shop.inapp = new InApp[packages];
         shop.lockedItem = new GameObject[3];
-        for (int i = 0; i < 3; i++)
+        for (int i = 0; i < packages; i++)
         {
             var item = Make("Item" + i, root);
             var buy = Make("Buy" + i, item);
             buy.AddComponent<UIButton>();
             Make("Price", buy).AddComponent<UILabel>();
-            Make("Icon", item);
+            Make("Picture", item);
             Make("Title", item);
             Make("Bought", item).SetActive(false);
             shop.inapp[i] = new InApp { but = buy, id = "com.example.package" + i, discription = "package" + i };
-            shop.lockedItem[i] = Make("Locked" + i, root);
+            if (i < 3) shop.lockedItem[i] = Make("Locked" + i, root);
         }
         (shop.shopPanel = Make("ShopPanel", root)).AddComponent<UIPanel>().alpha = 0;
         (shop.noInternetPanel = Make("NoInternet", root)).SetActive(false);
+        setup?.Invoke(shop);
         root.SetActive(true);
         return shop;
     }
