@@ -5,37 +5,6 @@ using Xunit;
 
 public class MixerTests : SceneTest
 {
-    AudioClip[] clips;
-
-    GameObject Pad(string name)
-    {
-        var pads = GameObject.Find("Pads") ?? Make("Pads");
-        clips = pads.GetComponent<SoundBase>()?.clips ?? (pads.AddComponent<SoundBase>().clips = new[] { Clip("a"), Clip("b"), Clip("c") });
-        var pad = Make(name, pads);
-        pad.tag = "Chanels";
-        pad.AddComponent<UISprite>();
-        var look = pad.AddComponent<ButtonPressScript>();
-        look.LongPress = true;
-        look.ActiveSprite = Sprite("pad_on");
-        look.DiactiveSprite = Sprite("pad_off");
-        pad.AddComponent<StateOfTheElement>();
-        pad.AddComponent<AudioSource>();
-        pad.AddComponent<ButtonEngine>();
-        Make("led", pad).AddComponent<UISprite>();
-        for (int code = 1; code <= 2; code++)
-        {
-            var arrow = Make(code == 1 ? "Right" : "Left", pad);
-            arrow.AddComponent<UISprite>();
-            arrow.AddComponent<ArrowScript>().arrowCode = code;
-        }
-        return pad;
-    }
-
-    static string SpriteOf(GameObject go, string child = null)
-    {
-        return (child == null ? go : go.transform.FindChild(child).gameObject).GetComponent<UISprite>().spriteName;
-    }
-
     [Fact]
     public void PadsLoopStepThroughClipsObeyTheRecLedAndStop()
     {
