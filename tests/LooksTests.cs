@@ -11,16 +11,6 @@ public class LooksTests : SceneTest
         return go.AddComponent<T>();
     }
 
-    static ButtonPressScript Look(GameObject go, bool longPress = false, bool once = false)
-    {
-        var look = go.GetComponent<ButtonPressScript>() ?? go.AddComponent<ButtonPressScript>();
-        look.LongPress = longPress;
-        look.OncePressable = once;
-        look.ActiveSprite = Sprite("on");
-        look.DiactiveSprite = Sprite("off");
-        return look;
-    }
-
     [Fact]
     public void TheSkinButtonRestylesEverySkinAwareElement()
     {
@@ -84,7 +74,6 @@ public class LooksTests : SceneTest
         GameObject plain = Make("Plain"), toggle = Make("Toggle"), once = Make("Once");
         foreach (var (button, longPress, oncePressable) in new[] { (plain, false, false), (toggle, true, false), (once, false, true) })
         {
-            button.AddComponent<UISprite>();
             Look(button, longPress, oncePressable);
             button.AddComponent<StateOfTheElement>();
         }

@@ -11,11 +11,7 @@ public class SequencerTests : SceneTest
     GameObject Button(string name, bool longPress)
     {
         var button = Make(name);
-        button.AddComponent<UISprite>();
-        var look = button.AddComponent<ButtonPressScript>();
-        look.LongPress = longPress;
-        look.ActiveSprite = Sprite("on");
-        look.DiactiveSprite = Sprite("off");
+        Look(button, longPress);
         button.AddComponent<StateOfTheElement>();
         return button;
     }

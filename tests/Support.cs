@@ -93,18 +93,13 @@ public abstract class SceneTest : IDisposable
     protected AudioClip[] clips;
 
     /// <summary>A mixer channel pad, with its led and arrows, under "Pads" and its sound bank.</summary>
-
     protected GameObject Pad(string name)
     {
         var pads = GameObject.Find("Pads") ?? Make("Pads");
         clips = pads.GetComponent<SoundBase>()?.clips ?? (pads.AddComponent<SoundBase>().clips = new[] { Clip("a"), Clip("b"), Clip("c") });
         var pad = Make(name, pads);
         pad.tag = "Chanels";
-        pad.AddComponent<UISprite>();
-        var look = pad.AddComponent<ButtonPressScript>();
-        look.LongPress = true;
-        look.ActiveSprite = Sprite("pad_on");
-        look.DiactiveSprite = Sprite("pad_off");
+        Look(pad, true);
         pad.AddComponent<StateOfTheElement>();
         pad.AddComponent<AudioSource>();
         pad.AddComponent<ButtonEngine>();
@@ -116,6 +111,18 @@ public abstract class SceneTest : IDisposable
             arrow.AddComponent<ArrowScript>().arrowCode = code;
         }
         return pad;
+    }
+
+    /// <summary>A button's look, "on" and "off": plain, a toggle (longPress), or once pressable.</summary>
+    protected static ButtonPressScript Look(GameObject go, bool longPress = false, bool once = false)
+    {
+        if (go.GetComponent<UISprite>() == null) go.AddComponent<UISprite>();
+        var look = go.AddComponent<ButtonPressScript>();
+        look.LongPress = longPress;
+        look.OncePressable = once;
+        look.ActiveSprite = Sprite("on");
+        look.DiactiveSprite = Sprite("off");
+        return look;
     }
 
     protected static string SpriteOf(GameObject go, string child = null)
