@@ -354,7 +354,7 @@ namespace UnityEngine
             coroutines.Clear();
         }
 
-        static IEnumerable<Component> Live() { return objects.Where(g => g.activeInHierarchy).SelectMany(g => g.components).Where(IsLive); }
+        static IEnumerable<Component> Live() { return objects.SelectMany(g => g.components).Where(IsLive); }
 
         static bool IsLive(Component c) { return !c.destroyed && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled); }
 
