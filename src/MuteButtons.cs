@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Mutes and unmutes its channel on each press.
+/// Mutes and unmutes its channel on each press, as long as no solo of another channel holds it muted.
 /// </summary>
 public class MuteButtons : MonoBehaviour {
 
@@ -11,7 +11,7 @@ public class MuteButtons : MonoBehaviour {
 	void OnPress(bool pressed) {
 		if (pressed) {
 			muteButtonPressed = !muteButtonPressed;
-			chanel.GetComponent<AudioSource>().mute = muteButtonPressed;
+			SoloButton.ApplySoloAndMute();
 			GetComponent<UISprite>().spriteName = (muteButtonPressed ? "btn_mute_selected" : "btn_mute_normal") + ButtonEngine.SkinSuffix();
 		}
 	}

@@ -63,28 +63,38 @@ public class MixerTests : SceneTest
     public void MuteSilencesItsChannelAndSoloTheOthers()
     {
         Make("SkinButton").AddComponent<ChangeSkin_ButtonScript>();
-        GameObject pad = Pad("Chanel1"), other = Pad("Chanel2");
-        var mute = Make("Mute1");
-        mute.AddComponent<UISprite>();
-        mute.AddComponent<MuteButtons>().chanel = pad;
-        var solo = Make("Solo1");
-        solo.AddComponent<UISprite>();
-        solo.AddComponent<SoloButton>().chanel = pad;
+        GameObject[] pads = { Pad("Chanel1"), Pad("Chanel2"), Pad("Chanel3") };
+        GameObject Button<T>(string name, GameObject pad) where T : Component, new()
+        {
+            var button = Make(name);
+            button.AddComponent<UISprite>();
+            typeof(T).GetField("chanel").SetValue(button.AddComponent<T>(), pad);
+            return button;
+        }
+        GameObject mute = Button<MuteButtons>("Mute1", pads[0]), solo = Button<SoloButton>("Solo1", pads[0]), solo2 = Button<SoloButton>("Solo2", pads[1]);
         Engine.Step();
+        void Heard(params bool[] heard) => Assert.Equal(heard, pads.Select(p => !p.GetComponent<AudioSource>().mute));
 
         Press(mute);
-        Assert.True(pad.GetComponent<AudioSource>().mute);
+        Heard(false, true, true);
+        Assert.Equal("btn_mute_selected", SpriteOf(mute));
+        Press(solo2);
+        Heard(false, true, false);
+        Press(solo2);
+        Heard(false, true, true);
         Assert.Equal("btn_mute_selected", SpriteOf(mute));
         Press(mute);
-        Assert.False(pad.GetComponent<AudioSource>().mute);
+        Heard(true, true, true);
         Assert.Equal("btn_mute_normal", SpriteOf(mute));
 
         Press(solo);
-        Assert.True(other.GetComponent<AudioSource>().mute);
-        Assert.False(pad.GetComponent<AudioSource>().mute);
+        Heard(true, false, false);
         Assert.Equal("btn_solo_selected", SpriteOf(solo));
+        Press(solo2);
+        Heard(true, true, false);
         Press(solo);
-        Assert.False(other.GetComponent<AudioSource>().mute);
+        Press(solo2);
+        Heard(true, true, true);
         Assert.Equal("btn_solo_normal", SpriteOf(solo));
     }
 
