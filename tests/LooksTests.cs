@@ -137,6 +137,11 @@ public class LooksTests : SceneTest
         Assert.Equal(7, position.positionNumber);
         Engine.Run(0.2f);
         Assert.Equal(1 - 11 * 0.005f, GameObject.Find("Path").GetComponent<UILabel>().alpha, 4);
+        Press(shot.gameObject);
+        Engine.Run(0.9f);
+        Assert.True(shot.GetComponent<AudioSource>().isPlaying);
+        Engine.Run(0.2f);
+        Assert.False(shot.GetComponent<AudioSource>().isPlaying);
     }
 
     [Fact]

@@ -79,11 +79,11 @@ namespace UnityEngine
         public float time;
         public bool isPlaying { get; private set; }
 
-        // A new clip stops the source and rewinds it.
+        // A new clip stops the source and rewinds it; the clip it holds leaves it as it is.
         public AudioClip clip
         {
             get { return current; }
-            set { current = value; Stop(); }
+            set { if (value == current) return; current = value; Stop(); }
         }
 
         // Plays from time; a source already playing starts again from the beginning.
