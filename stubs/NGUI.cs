@@ -31,11 +31,32 @@ public class UIWidget : UIRect
 {
     public enum AspectRatioSource { Free, BasedOnWidth, BasedOnHeight }
 
-    public int width = 100;
-    public int height = 100;
+    int mWidth = 100, mHeight = 100;
+    float aspectRatio = 1;
     public int depth;
     public Color color = Color.white;
     public AspectRatioSource keepAspectRatio;
+
+    // While free, the sides are free and their ratio is kept; based on one side, that side sets the other.
+    public int width
+    {
+        get { return mWidth; }
+        set { mWidth = value; Resized(AspectRatioSource.BasedOnWidth); }
+    }
+
+    public int height
+    {
+        get { return mHeight; }
+        set { mHeight = value; Resized(AspectRatioSource.BasedOnHeight); }
+    }
+
+    void Resized(AspectRatioSource side)
+    {
+        if (keepAspectRatio == AspectRatioSource.Free) aspectRatio = (float)mWidth / mHeight;
+        else if (keepAspectRatio != side) return;
+        else if (side == AspectRatioSource.BasedOnWidth) mHeight = (int)Math.Round(mWidth / aspectRatio);
+        else mWidth = (int)Math.Round(mHeight * aspectRatio);
+    }
     public bool autoResizeBoxCollider;
 
     public float alpha { get { return color.a; } set { color.a = value; } }
@@ -127,6 +148,13 @@ public class UIButton : MonoBehaviour
 {
     public List<EventDelegate> onClick = new List<EventDelegate>();
     public Color defaultColor = Color.white;
+
+    // The widget's colour as the button wakes is the one it goes back to.
+    void Awake()
+    {
+        UIWidget widget = GetComponent<UIWidget>();
+        if (widget != null) defaultColor = widget.color;
+    }
 
     void OnClick() { EventDelegate.Execute(onClick); }
 }

@@ -150,6 +150,7 @@ public class LooksTests : SceneTest
         var template = Make("Template").AddComponent<UserInterfaceTemplate>();
         template._Atlas = Make("Atlas").AddComponent<UIAtlas>();
         template._Atlas.spriteList.Add(new UISpriteData { name = "btn", width = 100, height = 40 });
+        template._Atlas.spriteList.Add(new UISpriteData { name = "thumb", width = 20, height = 30 });
         template._Font = new Font { name = "Arial" };
         var root = Make("Root");
         root.AddComponent<UIWidget>().depth = 3;
@@ -166,6 +167,9 @@ public class LooksTests : SceneTest
         UISprite kept = template.CreateSprite(root, "Kept", "btn", true, true, 30).GetComponent<UISprite>();
         Assert.Equal((UIWidget.AspectRatioSource.BasedOnHeight, 30), (kept.keepAspectRatio, kept.height));
         Assert.Contains("MAD UI WARNING: Check creation params of Kept", log.ToString());
+        UISprite byWidth = template.CreateSprite(root, "ByWidth", "btn", true, false, 50).GetComponent<UISprite>();
+        UISprite byHeight = template.CreateSprite(root, "ByHeight", "thumb", false, true, 60).GetComponent<UISprite>();
+        Assert.Equal((50, 20, 40, 60), (byWidth.width, byWidth.height, byHeight.width, byHeight.height));
 
         UIWidget widget = template.CreateWidget(root, "Widget").GetComponent<UIWidget>();
         Assert.Equal((300, 200, 3), (widget.width, widget.height, widget.depth));
@@ -176,9 +180,10 @@ public class LooksTests : SceneTest
 
         foreach (string foreground in new[] { "btn", "" })
         {
-            GameObject made = template.CreateSlider(root, "Slider", "btn", "btn", foreground, true, false, 200, UIProgressBar.FillDirection.LeftToRight, 0.3f);
+            GameObject made = template.CreateSlider(root, "Slider", "btn", "thumb", foreground, true, false, 200, UIProgressBar.FillDirection.LeftToRight, 0.3f);
             UISlider slider = made.GetComponent<UISlider>();
-            Assert.Equal((0.3f, 200, "Thumb", "Foreground"), (slider.value, made.GetComponent<UISprite>().width, slider.thumb.name, slider.foregroundWidget.name));
+            Assert.Equal((0.3f, 200, 80, "Thumb", "Foreground"), (slider.value, made.GetComponent<UISprite>().width, made.GetComponent<UISprite>().height, slider.thumb.name, slider.foregroundWidget.name));
+            Assert.Equal((53, 80), (slider.thumb.GetComponent<UISprite>().width, slider.thumb.GetComponent<UISprite>().height));
             Assert.Equal(foreground == "", slider.foregroundWidget.GetComponent<UISprite>() == null);
             slider.value = 0.6f;
         }

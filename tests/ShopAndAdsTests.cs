@@ -201,15 +201,17 @@ public class ShopAndAdsTests : SceneTest
 
         var made = Make("Made");
         UIWidget widget = made.AddComponent<UISprite>();
-        widget.width = 120;
-        widget.height = 30;
+        (widget.width, widget.height, widget.color) = (120, 30, new Color(0, 0.5f, 0.5f));
         Make("Template").AddComponent<UserInterfaceTemplate>().AddButton(made);
         Assert.Equal(new Vector3(120, 30, 0), made.GetComponent<BoxCollider>().size);
-        widget.color = new Color(0.2f, 0.2f, 0.2f);
-        made.SendMessage("OnClick");
-        Assert.Equal(Color.white, widget.color);
+        for (int click = 1; click <= 3; click++)
+        {
+            widget.color = new Color(0.2f, 0.2f, 0.2f);
+            made.SendMessage("OnClick");
+            Assert.Equal(new Color(0, 0.5f, 0.5f), widget.color);
+            Assert.Equal(click, log.ToString().Split('\n').Count(l => l.StartsWith("Analytics event: Made")));
+        }
         Assert.Contains("Made pressed", log.ToString());
-        Assert.Contains("Analytics event: Made", log.ToString());
     }
 
     [Fact]
