@@ -27,6 +27,7 @@ public class Shop: MonoBehaviour, IStoreListener {
     public InApp[]                          inapp;
     public GameObject                       noInternetPanel;
     public bool                             isDopNoAds;
+    public string                           checkConnectionPage = "https://connectivity.example/admin/files/check_connection.html"; // Address of the page
     public bool isСonnected;
     public static event ContainerUnlock     UnlockContent; // A callback to unlock what has been purchased.
     public delegate void ContainerUnlock();
@@ -298,7 +299,7 @@ public class Shop: MonoBehaviour, IStoreListener {
 
     public IEnumerator ProcessCheckInternetConnection() {
         WWWForm form = new WWWForm();
-        WWW www = new WWW("https://connectivity.example/admin/files/check_connection.html"); // Address of the page
+        WWW www = new WWW(checkConnectionPage);
         StartCoroutine(WaitForRequest(www));
         yield return StartCoroutine(WaitForRequest(www));
         Debug.Log("Connect = " + !isСonnected );

@@ -1,4 +1,7 @@
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -33,11 +36,25 @@ public class ShopAndAdsTests : SceneTest
         Assert.False(shop.noInternetPanel.activeSelf);
         Assert.Equal(1, ads);
 
-        Shop.m_Controller.InitiatePurchase(Shop.m_Controller.products.all[1]);
-        Engine.Step();
-        Assert.Contains("Purchase failed: package1", log.ToString());
-        Assert.Equal(2, ads);
-        Assert.Equal(0, PlayerPrefs.GetInt("BuyPackage_1"));
+        // The connection check asks a page served on this machine, so a buy reaches the store.
+        var free = new TcpListener(IPAddress.Loopback, 0);
+        free.Start();
+        var page = new HttpListener();
+        page.Prefixes.Add($"http://127.0.0.1:{((IPEndPoint)free.LocalEndpoint).Port}/");
+        free.Stop();
+        page.Start();
+        Task.Run(async () => { while (true) (await page.GetContextAsync()).Response.Close(); });
+        shop.checkConnectionPage = page.Prefixes.First() + "check_connection.html";
+        for (int buy = 1; buy <= 2; buy++)
+        {
+            shop.inapp[0].but.SendMessage("OnClick");
+            RunUntil(() => ads == buy + 1);
+            Assert.Equal(buy, log.ToString().Split('\n').Count(l => l.StartsWith("Purchase failed: package0")));
+        }
+        page.Stop();
+        Assert.False(shop.noInternetPanel.activeSelf);
+        Assert.Equal(0, PlayerPrefs.GetInt("BuyPackage_0"));
+        Assert.True(shop.lockedItem[0].activeSelf);
 
         Paid(shop, 0);
         Assert.Equal(1, PlayerPrefs.GetInt("BuyPackage_0"));
