@@ -36,6 +36,7 @@ public class UIWidget : UIRect
     public int depth;
     public Color color = Color.white;
     public AspectRatioSource keepAspectRatio;
+    public bool autoResizeBoxCollider;
 
     // While free, the sides are free and their ratio is kept; based on one side, that side sets the other.
     public int width
@@ -57,7 +58,6 @@ public class UIWidget : UIRect
         else if (side == AspectRatioSource.BasedOnWidth) mHeight = (int)Math.Round(mWidth / aspectRatio);
         else mWidth = (int)Math.Round(mHeight * aspectRatio);
     }
-    public bool autoResizeBoxCollider;
 
     public float alpha { get { return color.a; } set { color.a = value; } }
 
