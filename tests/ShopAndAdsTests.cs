@@ -121,6 +121,10 @@ public class ShopAndAdsTests : SceneTest
     [Fact]
     public void ThePromptComesOnceAnIntervalTypesAPhraseAndLeadsToTheShop()
     {
+        Prompt();
+        Application.LoadLevel("Menu");
+        Engine.Step();
+        Assert.Null(TimeForShowAlert.EventCallAlert);
         TimeForShowAlert alert = Prompt();
         UIPanel panel = alert.GetComponent<UIPanel>();
         TimeForShowAlert.EventCallAlert();
@@ -148,6 +152,9 @@ public class ShopAndAdsTests : SceneTest
         Engine.Run(4.2f);
         Assert.True(panel.alpha <= 0);
         Assert.False(Find("Cross").GetComponent<BoxCollider>().enabled);
+        Find("Icon").GetComponent<UITexture>().mainTexture = null;
+        Engine.Run(0.2f);
+        Assert.Null(Find("Icon").GetComponent<UITexture>().mainTexture);
 
         Engine.Run(5);
         TimeForShowAlert.EventCallAlert();

@@ -304,6 +304,8 @@ public class TimeForShowAlert : MonoBehaviour {
 	float time;
 
 	UITexture AnimationIcon;
+	// The running showing and icon animation, so that hiding the prompt stops them.
+	IEnumerator Showing, IconAnimation;
 	[Header("Picture for icon")]
 	public Texture PictureForIcon;
 	int num = 0;
@@ -370,7 +372,7 @@ public class TimeForShowAlert : MonoBehaviour {
 			// The first request after launch shows an ad with no prompt. After ADS_Show clears
 			// StartAdsDontAlert, the prompt appears at most once per DeltaTime.
 			if (ControllAlert && !StartAdsDontAlert && !AMEvents.Ad.Banner.IsAdDisabled()) {
-				StartCoroutine (AnimShowAlert (true));
+				StartCoroutine (Showing = AnimShowAlert (true));
 				Debug.Log ("SHOW_Alert");
 			} else if (StartAdsDontAlert && !AMEvents.Ad.Banner.IsAdDisabled()) {
 				ADS_Show ();
@@ -398,7 +400,7 @@ public class TimeForShowAlert : MonoBehaviour {
 			DisableCollider (true);
 			StateClick = true;
 			if (UseAnimationIcon) 
-				StartCoroutine (AnimationSwitchPicture ());
+				StartCoroutine (IconAnimation = AnimationSwitchPicture ());
 			string s = string.Empty;
 			// The int overload of Range excludes the upper bound. Awake adds the built-in phrases,
 			// so the list is never empty here.
@@ -416,6 +418,8 @@ public class TimeForShowAlert : MonoBehaviour {
 
 			}
 		} else {
+			// Typing stops, so no phrase is left on the hidden prompt.
+			StopCoroutine (Showing);
 			while (PanelAlert.alpha > 0f) {
 				PanelAlert.alpha -= SpeedForAlpha;
 				yield return null;
@@ -426,9 +430,8 @@ public class TimeForShowAlert : MonoBehaviour {
 			}
 			DisableCollider (false);
 			Description.text = string.Empty;
-			// Passing a new iterator does not stop the one started earlier, so the icon animation
-			// keeps running.
-			StopCoroutine (AnimationSwitchPicture ());
+			if (UseAnimationIcon)
+				StopCoroutine (IconAnimation);
 		}
 	}
 	public void BuyInApp()
@@ -485,14 +488,15 @@ public class TimeForShowAlert : MonoBehaviour {
 	}
 	IEnumerator AnimationSwitchPicture()
 	{
-		// Calls itself after each delay, cycling through the loaded textures without end.
-		AnimationIcon.mainTexture = ArrayTexture [num];
-		yield return new WaitForSeconds(TimeDelay);
-		// Wraps to the first texture after the last one.
-		if (num < ArrayTexture.Count - 1) {
-			num++;
-		} else num = 0;
-		yield return	StartCoroutine (AnimationSwitchPicture ());
+		// Cycles through the loaded textures, one each delay, until the prompt hides.
+		while (true) {
+			AnimationIcon.mainTexture = ArrayTexture [num];
+			yield return new WaitForSeconds(TimeDelay);
+			// Wraps to the first texture after the last one.
+			if (num < ArrayTexture.Count - 1) {
+				num++;
+			} else num = 0;
+		}
 	}
 	void LoadInArrayTexture()
 	{
@@ -540,6 +544,13 @@ public class TimeForShowAlert : MonoBehaviour {
 		// EventCallAlert is static, so every instance's ShowAlert runs when it is raised.
 		EventCallAlert -= ShowAlert;
 		EventCallAlert += ShowAlert;
+	}
+	void OnDestroy()
+	{
+		// A prompt gone with its scene no longer answers the ad events or the static call.
+		AMEvents.Ad.Interstitial.Finished -= Reset;
+		AMEvents.Ad.Interstitial.VideoFinished -= Reset;
+		EventCallAlert -= ShowAlert;
 	}
 	void OnApplicationFocus(bool isFocus){
 		if (isFocus && UseFocus) {
