@@ -103,9 +103,9 @@ public class LAFM_MainScr : MonoBehaviour {
 					Obj_ProgressBar.GetComponent<UIWidget> ().alpha = 1;
 				}
 				position = 0;
-				// The clip loops, so the write position wraps back to 0. Only whole seconds are
-				// used: 15.5 becomes 15.
-				_clip = Microphone.Start (deviceName, true, (int)V_time_max, 44100);
+				// The clip loops, so the write position wraps back to 0. It takes whole seconds, one
+				// more than V_time_max holds (15 and 15.5 both give 16), so the take never wraps.
+				_clip = Microphone.Start (deviceName, true, (int)V_time_max + 1, 44100);
 				iPhoneSpeaker.ForceToSpeaker();
 
 				isRecording = true;
@@ -168,7 +168,10 @@ public class LAFM_MainScr : MonoBehaviour {
 		if (isRecording) {
 			// At the halfway point of 15 s (7.5 s) the bar reaches 0.2 + 0.8 * 0.5 = 0.6.
 			if (Time.time - V_time > V_time_max) {
-				FinishRec();
+				// The time limit ends the take as a tap on the target's button would, so the clip is
+				// saved and passed on.
+				Obj_target.SendMessage("OnPress", true);
+				Obj_target.SendMessage("OnPress", false);
 			}else{
 
 			if(isProgressBar && Obj_ProgressBar != null){

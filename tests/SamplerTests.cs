@@ -85,7 +85,12 @@ public class SamplerTests : SceneTest
         Assert.True(sampler.isRecording_sv);
         Engine.Run(0.2f);
         Assert.False(sampler.isRecording_sv);
-        Assert.InRange(button.GetComponent<AudioSource>().clip.samples, 44090, 44110);
+        AudioClip clip = button.GetComponent<AudioSource>().clip;
+        Assert.InRange(clip.samples, 44090, 44110);
+        Assert.Same(clip, GameObject.Find("OKLabel").GetComponent<AudioSource>().clip);
+        Assert.Equal((0f, false), (GameObject.Find("RecordLabel").GetComponent<UILabel>().alpha, LAFM_ButtonSample.stateRec));
+        Press(button);
+        Assert.True(sampler.isRecording_sv);
     }
 
     [Fact]
