@@ -101,12 +101,19 @@ public class LAFS_MainScr : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Paths that are not existing directories are ignored, leaving the current listing and saved
-	/// path unchanged.
+	/// Paths that are not existing directories, or that the app may not list, are ignored, leaving
+	/// the current listing and saved path unchanged.
 	/// </summary>
 	public void LoadFileSystem(string V_path)
 	{
 		if (System.IO.Directory.Exists (V_path) == true) {
+			string[] V_Dir, V_file;
+			try {
+				V_Dir = System.IO.Directory.GetDirectories (V_path);
+				V_file = System.IO.Directory.GetFiles (V_path);
+			} catch (System.UnauthorizedAccessException) {
+				return;
+			}
             Obj_panel.transform.FindChild("LAFS_UpperPanel").FindChild("LAFS_label_way").GetComponent<UILabel>().text = V_path;
             PlayerPrefs.SetString("LAFS_path", V_path);
 			V_current_path = V_path;
@@ -116,7 +123,6 @@ public class LAFS_MainScr : MonoBehaviour
 			ClearFileBrowser ();
 
 			GameObject Obj_new;
-			string[] V_Dir = System.IO.Directory.GetDirectories (V_path);
 			// Listing stops at 100 folders and 300 files to bound the number of UI elements
 			// created.
 			for (int i = 0; i < V_Dir.Length && i < 100; i++) 
@@ -130,7 +136,6 @@ public class LAFS_MainScr : MonoBehaviour
 			}
 
 			
-			string[] V_file = System.IO.Directory.GetFiles (V_path);
 			for (int i = 0; i < V_file.Length && i < 300; i++) 
 			{
 				string V_temp = string.Empty;
