@@ -37,7 +37,8 @@ public class TotalTime : MonoBehaviour {
         else
         {
             GetComponent<UILabel>().alpha = 0;
-            if (GlobalVariablesSeq.Step % 2 == 0.5f)
+            // An even step starts on a half second: step 2 at 7.5 s.
+            if (GlobalVariablesSeq.Step % 2 == 0 && GlobalVariablesSeq.Step != 0)
             {
                 timer = 0.5f;
             }
