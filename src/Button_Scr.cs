@@ -16,10 +16,10 @@ public class Button_Scr : MonoBehaviour {
 
 	void OnPress (bool pressed) {
 		if (pressed) {
-			GetComponent<UISprite>().spriteName = "btn_shot_normal";
+			GetComponent<UISprite>().spriteName = "btn_shot_pressed";
 			GetComponent<AudioSource>().Play();
 		} else {
-			GetComponent<UISprite>().spriteName = "btn_shot_pressed";
+			GetComponent<UISprite>().spriteName = "btn_shot_normal";
 			GetComponent<AudioSource>().clip = a_clip;
 
 		}

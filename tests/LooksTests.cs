@@ -129,9 +129,9 @@ public class LooksTests : SceneTest
 
         shot.SendMessage("OnPress", true);
         Assert.True(shot.GetComponent<AudioSource>().isPlaying);
-        Assert.Equal("btn_shot_normal", SpriteOf(shot.gameObject));
+        Assert.Equal("btn_shot_pressed", SpriteOf(shot.gameObject));
         shot.SendMessage("OnPress", false);
-        Assert.Equal(("btn_shot_pressed", "next"), (SpriteOf(shot.gameObject), shot.GetComponent<AudioSource>().clip.name));
+        Assert.Equal(("btn_shot_normal", "next"), (SpriteOf(shot.gameObject), shot.GetComponent<AudioSource>().clip.name));
 
         Assert.True(panel.activeSelf);
         Assert.Equal(7, position.positionNumber);
