@@ -28,7 +28,7 @@ public class Shop: MonoBehaviour, IStoreListener {
     public GameObject                       noInternetPanel;
     public bool                             isDopNoAds;
     public string                           checkConnectionPage = "https://connectivity.example/admin/files/check_connection.html"; // Address of the page
-    public bool isСonnected;
+    public bool isConnected;
     public static event ContainerUnlock     UnlockContent; // A callback to unlock what has been purchased.
     public delegate void ContainerUnlock();
     public bool ClearKey;
@@ -153,7 +153,7 @@ public class Shop: MonoBehaviour, IStoreListener {
     IEnumerator Buying(int id) {
         yield return StartCoroutine(ProcessCheckInternetConnection()); // check connection
 
-        if (isСonnected) {
+        if (isConnected) {
             if (isInitialized) {
                 Debug.Log("Buy package = " + id);
 
@@ -302,8 +302,8 @@ public class Shop: MonoBehaviour, IStoreListener {
         WWW www = new WWW(checkConnectionPage);
         StartCoroutine(WaitForRequest(www));
         yield return StartCoroutine(WaitForRequest(www));
-        Debug.Log("Connect = " + !isСonnected );
-        if (!isСonnected) {
+        Debug.Log("Connect = " + !isConnected );
+        if (!isConnected) {
             NoInternet();
         }
     }
@@ -312,9 +312,9 @@ public class Shop: MonoBehaviour, IStoreListener {
         yield return www;
 
         if (www.error == null) {
-            isСonnected = true;
+            isConnected = true;
         } else {
-            isСonnected = false;
+            isConnected = false;
         }
     }
 
