@@ -18,13 +18,13 @@ public class UIKnob:MonoBehaviour
 	public List<EventDelegate> OnValueChange = new List<EventDelegate>();
 	private void Start()
 	{
-		var _BoxCollider = this.gameObject.GetComponent<SphereCollider> ();
-		if (_BoxCollider == null) {
-			_BoxCollider = this.gameObject.AddComponent<SphereCollider>();
+		var _SphereCollider = this.gameObject.GetComponent<SphereCollider> ();
+		if (_SphereCollider == null) {
+			_SphereCollider = this.gameObject.AddComponent<SphereCollider>();
 		}
 		// The collider radius is half the foreground sprite width, scaled. The foreground must
 		// carry a UISprite.
-		_BoxCollider.radius = foreground.GetComponent<UISprite>().width/2f * collider_scale;	
+		_SphereCollider.radius = foreground.GetComponent<UISprite>().width/2f * collider_scale;	
 		value = default_value;
 	}
 	public float value
