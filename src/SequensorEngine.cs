@@ -84,11 +84,11 @@ public class SequensorEngine : MonoBehaviour {
         timerStarted = true;
 
         int cube_num = GlobalVariablesSeq.Step;
-        // Step 0 means nothing has played. The timer starts at 7.68 instead of 0, so step 1 does
-        // not wait a full interval from zero.
+        // Step 0 means nothing has played. The timer starts at a full interval instead of 0, so
+        // step 1 does not wait a full interval from zero.
         if (GlobalVariablesSeq.Step == 0)
         {
-            timer = 7.68f;
+            timer = GlobalVariablesSeq.SampleTimeLenght;
         }
         else
         {
@@ -164,17 +164,17 @@ public class SequensorEngine : MonoBehaviour {
 	void MakeCellSound(GameObject cell)
 	{
         Debug.Log("makeSound");
-		// A cell name outside Loop1 to Loop6 leaves num at 0, so the lookup asks for Preset0.
-		int num=0;
+		// A cell name outside Loop1 to Loop6 leaves preset_num at 0, so the lookup asks for Preset0.
+		int preset_num=0;
 		for (int i=1; i<=6; i++)
 		{
 			if (cell.name == "Loop"+i)
 			{
-				num = i;
+				preset_num = i;
 			}
 		}
 		// Rewinding to 0 retriggers the sample from its start even while it is still playing.
-		GameObject.Find ("Preset"+num).GetComponent<AudioSource>().time = 0f;
-		GameObject.Find ("Preset"+num).GetComponent<AudioSource>().Play();
+		GameObject.Find ("Preset"+preset_num).GetComponent<AudioSource>().time = 0f;
+		GameObject.Find ("Preset"+preset_num).GetComponent<AudioSource>().Play();
 	}
 }
