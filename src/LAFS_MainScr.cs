@@ -199,8 +199,7 @@ public class LAFS_MainScr : MonoBehaviour
         }
         else if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
-            string V_new_path = "/";
-            LoadFileSystem(V_new_path);
+            LoadFileSystem("/");
         }
     }
 

@@ -44,7 +44,7 @@ public class PressOnNoteCollider : MonoBehaviour {
 			createdObject = Instantiate(Note) as GameObject;
 			createdObject.GetComponent<AudioSource>().clip = sound;
 			// Appending here is what records the sequence that PlayButton replays.
-			GOcolletion.Add ((GameObject)createdObject);
+			GOcolletion.Add (createdObject);
 			createdObject.GetComponent<AudioSource>().Play ();
 			startDissap = true;
 			LineTop.GetComponent<UISprite>().spriteName = "l_1";

@@ -24,7 +24,7 @@ public class ReplaceMixerChanels : MonoBehaviour {
 				{
 					transform.FindChild("Line Anchor"+i).transform.localPosition = new Vector3(childPos, -1, 0);
 					// Each strip is about 0.459 of the full width, e.g. 600 gives 275.
-					transform.FindChild("Line Anchor"+i).GetComponent<UIWidget>().width = (int)((Width * 0.45909090909f));
+					transform.FindChild("Line Anchor"+i).GetComponent<UIWidget>().width = (int)(Width * 0.45909090909f);
 					childPos += Width/3;
 				}
 			}
@@ -41,7 +41,7 @@ public class ReplaceMixerChanels : MonoBehaviour {
 				for(int i = 4; i <= 6; i++)
 				{
 					transform.FindChild("Line Anchor"+i).transform.localPosition = new Vector3(childPos, -1, 0);
-					transform.FindChild("Line Anchor"+i).GetComponent<UIWidget>().width = (int)((Width * 0.45909090909f));
+					transform.FindChild("Line Anchor"+i).GetComponent<UIWidget>().width = (int)(Width * 0.45909090909f);
 					childPos += Width/3;
 				}
 			}
