@@ -84,8 +84,8 @@ public class SequensorEngine : MonoBehaviour {
         timerStarted = true;
 
         int cube_num = GlobalVariablesSeq.Step;
-        // Step 0 means nothing has played. The timer starts at a full interval instead of 0, so
-        // step 1 does not wait a full interval from zero.
+        // Step 0 means nothing has played. The timer starts one interval in, so step 1 plays on
+        // the next frame instead of after a full interval.
         if (GlobalVariablesSeq.Step == 0)
         {
             timer = GlobalVariablesSeq.SampleTimeLenght;
